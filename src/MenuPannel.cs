@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Recomputes the star total each time the menu panel becomes active.
+/// </summary>
+public class MenuPannel : MonoBehaviour
+{
+    private void OnEnable()
+    {
+        // Relies on ManagerCanvas.Instance being set before this object is first enabled.
+        ManagerCanvas.Instance.MathAmountStar();
+    }
+}

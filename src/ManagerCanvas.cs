@@ -389,7 +389,7 @@ public class ManagerCanvas : MonoBehaviour
         else
         {
             indexLevel++;
-            if (indexLevel >= 240)
+            if (indexLevel > 240)
             {
                 BackLevelGameFromGamePlay();
             }
@@ -626,6 +626,7 @@ public class ManagerCanvas : MonoBehaviour
     {
         objMenu.SetActive(false);
         objLevel.SetActive(true);
+        SetUnLockLevel();
         switch (index)
         {
             case 2:
@@ -758,6 +759,9 @@ public class ManagerCanvas : MonoBehaviour
         objWin.SetActive(false);
         Manager.Instance.SetDisLevel();
         Manager.Instance.SetCatBody(1);
+        SetUnLockLevel();
+        ManagerMusic.Instance.BackGroundGamePlay(false);
+        ManagerMusic.Instance.BackGround(true);
         if (indexLevel <= 60)
         {
             textLevel.text = nameMenu1;
@@ -923,6 +927,8 @@ public class ManagerCanvas : MonoBehaviour
     {
         indexLevel = index;
         objGamePlay.SetActive(true);
+        ManagerMusic.Instance.BackGround(false);
+        ManagerMusic.Instance.BackGroundGamePlay(true);
         Invoke("SetGoFly", 0.5f);
         lockControl = false;
         Manager.Instance.LoadLevel(indexLevel);
@@ -942,6 +948,8 @@ public class ManagerCanvas : MonoBehaviour
         objLevel4.SetActive(false);
         objLevel.SetActive(false);
         objGamePlay.SetActive(true);
+        ManagerMusic.Instance.BackGround(false);
+        ManagerMusic.Instance.BackGroundGamePlay(true);
         Invoke("SetGoFly", 0.5f);
         lockControl = false;
         Manager.Instance.LoadLevel(indexLevel);
@@ -1060,7 +1068,7 @@ public class ManagerCanvas : MonoBehaviour
             LevelN4[PlayerPrefs.GetInt("LevelN4")].transform.GetChild(0).gameObject.SetActive(true);
         }
 
-        // The gift levels 6, 14, 22, 30, 38, 46 and 54 are numbered from 1, so their buttons sit
+        // The gift levels 6, 14, 22, 30, 38, 44 and 52 are numbered from 1, so their buttons sit
         // at list index i - 1. The marker under child 3 is turned on in all four packs.
         for (int i = 0; i < 60; i++)
         {
@@ -1071,8 +1079,8 @@ public class ManagerCanvas : MonoBehaviour
                 case 22:
                 case 30:
                 case 38:
-                case 46:
-                case 54:
+                case 44:
+                case 52:
                 {
                     LevelN1[i - 1].transform.GetChild(3).GetChild(0).gameObject.SetActive(true);
                     LevelN2[i - 1].transform.GetChild(3).GetChild(0).gameObject.SetActive(true);

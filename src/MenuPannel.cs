@@ -9,5 +9,6 @@ public class MenuPannel : MonoBehaviour
     {
         // Relies on ManagerCanvas.Instance being set before this object is first enabled.
         ManagerCanvas.Instance.MathAmountStar();
+        ManagerCanvas.Instance.SetStarMenu();
     }
 }

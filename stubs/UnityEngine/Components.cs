@@ -43,7 +43,7 @@ namespace UnityEngine
     {
         public List<(float time, string method)> clip = new List<(float time, string method)>();
         public Dictionary<string, List<(float time, string method)>> triggers = new Dictionary<string, List<(float time, string method)>>();
-        public readonly Dictionary<string, int> integers = new Dictionary<string, int>();
+        readonly Dictionary<string, int> integers = new Dictionary<string, int>();
         List<(float time, string method)> playing = new List<(float time, string method)>();
         float clock;
 

@@ -127,7 +127,7 @@ public class Player
     {
         var s = new StringBuilder("== ");
         s.AppendLine(string.Join(", ", scene.panels.Where(p => p.activeInHierarchy).Select(p => p.name)));
-        s.AppendLine("buttons: " + string.Join(", ", Buttons().Select(b => b.gameObject.name)));
+        s.AppendLine("buttons: " + string.Join(", ", Buttons().Select(b => b.gameObject.name + (b.transform.childCount > 0 && b.transform.GetChild(0).gameObject.name.EndsWith("Blur") && b.transform.GetChild(0).gameObject.activeSelf ? " (blurred)" : ""))));
         foreach (Text text in scene.canvas.GetComponentsInChildren<Text>(true))
         {
             if (text.gameObject.activeInHierarchy && text.text != "" && !scene.shownElsewhere.Contains(text.transform.parent.GetComponent<Button>()))

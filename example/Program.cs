@@ -13,7 +13,16 @@ while (!player.quit && (line = Console.ReadLine()) != null && line.Trim() != "qu
     }
 
     Console.WriteLine("> " + line);
-    player.Do(line);
+    try
+    {
+        player.Do(line);
+    }
+    catch (Exception e)
+    {
+        // As Unity's console does, the error is logged and the game goes on.
+        Console.WriteLine(e.GetType().Name + ": " + e.Message);
+    }
+
     if (!player.quit)
     {
         Console.WriteLine(player.Screen());

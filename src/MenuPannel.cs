@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Recomputes the star total each time the menu panel becomes active.
+/// Recomputes the star total and the packs' progress labels each time the menu panel becomes active.
 /// </summary>
 public class MenuPannel : MonoBehaviour
 {

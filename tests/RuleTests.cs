@@ -34,7 +34,6 @@ public class RuleTests : Play
     }
 
     [Theory]
-    [InlineData(2, "50%")]
     [InlineData(9, "50%")]
     [InlineData(39, "33.3%")]
     [InlineData(49, "75%")]

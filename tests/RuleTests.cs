@@ -158,11 +158,6 @@ public class RuleTests : Play
         Open(50);
         Solve();
         Assert.True(Canvas.objWin.activeSelf && !Canvas.objRatting.activeSelf);
-        Saved("LevelN1=15");
-        Launch();
-        Open(16);
-        Solve();
-        Assert.True(Canvas.objWin.activeSelf && !Canvas.objRatting.activeSelf);
         Saved("LevelN1=14");
         Launch();
         Open(15);

@@ -49,8 +49,7 @@ namespace UnityEngine
 
     public struct Quaternion
     {
-        public float x, y, z, w;
-        public static readonly Quaternion identity = new Quaternion { w = 1 };
+        public static readonly Quaternion identity;
     }
 
     public struct Color

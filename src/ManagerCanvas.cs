@@ -562,6 +562,7 @@ public class ManagerCanvas : MonoBehaviour
             }
             ManagerMusic.Instance.WinSound();
             objWin.SetActive(true);
+            return;
         }
         ManagerMusic.Instance.WinSound();
         objWin.SetActive(true);
@@ -1343,8 +1344,9 @@ public class ManagerCanvas : MonoBehaviour
         }
         else
         {
-            // Percent is measured inside the current gap between milestones. For example, progress
-            // 10 lies in the 6 to 14 gap: (10 - 6) / 8 = 0.5, so 50%.
+            // Percent is measured inside the current gap between milestones, the last gap running
+            // from 52 to the pack's end at 60. For example, progress 10 lies in the 6 to 14 gap:
+            // (10 - 6) / 8 = 0.5, so 50%.
             if (PlayerPrefs.GetInt(stringLevelSave) < 6)
             {
                 percentCurrent = PlayerPrefs.GetInt(stringLevelSave) / 6f;
@@ -1372,6 +1374,10 @@ public class ManagerCanvas : MonoBehaviour
             else if (PlayerPrefs.GetInt(stringLevelSave) < 52)
             {
                 percentCurrent = (PlayerPrefs.GetInt(stringLevelSave) - 44) / 8f;
+            }
+            else
+            {
+                percentCurrent = (PlayerPrefs.GetInt(stringLevelSave) - 52) / 8f;
             }
             // Rounds to one decimal. For example, 1/6 = 0.16667 becomes 166.67, then 167, then
             // 16.7%.

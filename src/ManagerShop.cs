@@ -4,7 +4,7 @@ using System;
 
 /// <summary>
 /// Sells five coin packs through Purchaser and shows the purchase state. It also unlocks a rewarded
-/// video again once timerReward seconds have passed since the last check.
+/// video again once timerReward seconds have passed since the last video or check.
 /// </summary>
 public class ManagerShop : MonoBehaviour
 {
@@ -256,6 +256,7 @@ public class ManagerShop : MonoBehaviour
     public void DisIgRewardVideo()
     {
         blurRewardVideo.SetActive(true);
+        currentBegin = DateTime.Now;
     }
 
     /// <summary>

@@ -268,6 +268,8 @@ public class JobTests : Play
     {
         Launch();
         Open(1);
+        Do("remote timeReward 2");
+        System.Threading.Thread.Sleep(2100);
         Do("click Video");
         Assert.Equal((325, "You got 25 coin"), (Pref("Hint"), ManagerShop.Instance.reciveTextNotAds.text));
         Assert.True(ManagerShop.Instance.blurRewardVideo.activeSelf);
@@ -276,8 +278,9 @@ public class JobTests : Play
         Do("click Video");
         Assert.Equal(325, Pref("Hint"));
         Assert.DoesNotContain("ad:", Printed());
-        Do("remote timeReward 0");
         Solve();
+        Assert.True(ManagerShop.Instance.blurRewardVideo.activeSelf);
+        Do("remote timeReward 0", "click Next");
         Assert.False(ManagerShop.Instance.blurRewardVideo.activeSelf);
     }
 

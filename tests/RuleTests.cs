@@ -37,6 +37,7 @@ public class RuleTests : Play
     [InlineData(9, "50%")]
     [InlineData(39, "33.3%")]
     [InlineData(49, "75%")]
+    [InlineData(53, "25%")]
     public void TheGiftPercentMeasuresTheGapToTheNextGift(int progress, string percent)
     {
         Saved("LevelN1=" + progress);

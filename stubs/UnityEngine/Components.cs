@@ -43,11 +43,13 @@ namespace UnityEngine
     {
         public List<(float time, string method)> clip = new List<(float time, string method)>();
         public Dictionary<string, List<(float time, string method)>> triggers = new Dictionary<string, List<(float time, string method)>>();
-        readonly Dictionary<string, int> integers = new Dictionary<string, int>();
         List<(float time, string method)> playing = new List<(float time, string method)>();
         float clock;
 
-        public void SetInteger(string name, int value) => integers[name] = value;
+        /// <summary>No clip here depends on a parameter, so the value is not kept.</summary>
+        public void SetInteger(string name, int value)
+        {
+        }
 
         public void SetTrigger(string name)
         {

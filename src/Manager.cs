@@ -432,7 +432,7 @@ public class Manager : MonoBehaviour
         }
     }
 
-    void SetTypeCatGridFist(GameObject obj)
+    void SetTypeCatGridFirst(GameObject obj)
     {
         obj.transform.GetChild(4).GetChild(0).GetChild(0).gameObject.SetActive(false);
         obj.transform.GetChild(4).GetChild(0).GetChild(1).gameObject.SetActive(false);
@@ -560,7 +560,7 @@ public class Manager : MonoBehaviour
         // The first child's tile is the fixed start of the path and is never removed by backing
         // up.
         BtnGrid.Add(transBtn.GetChild(0).GetChild(0).gameObject);
-        SetTypeCatGridFist(transBtn.GetChild(0).GetChild(0).gameObject);
+        SetTypeCatGridFirst(transBtn.GetChild(0).GetChild(0).gameObject);
 
         for (int i = 0; i < transBtn.childCount; i++)
         {

@@ -28,7 +28,7 @@ public class TT : MonoBehaviour
     /// </summary>
     string hint = "0-";
     int Dem;
-    bool isInFist = false;
+    bool isInFirst = false;
 
     public int numerTry;
 
@@ -129,7 +129,7 @@ public class TT : MonoBehaviour
                         A[A_Start[i, j] - 1, indexB - 1] = 1;
 
                     //left
-                    indexB = CheckElementLerp(i, j);
+                    indexB = CheckElementLeft(i, j);
                     if (indexB != -1)
                         A[A_Start[i, j] - 1, indexB - 1] = 1;
 
@@ -147,7 +147,7 @@ public class TT : MonoBehaviour
     /// Each neighbour check returns that neighbour's vertex id, or -1 when it is off the grid or
     /// the cell is empty.
     /// </summary>
-    int CheckElementLerp(int i, int j)
+    int CheckElementLeft(int i, int j)
     {
         int index = -1;
         if (j - 1 >= 0 && A_Start[i, j - 1] != 0)
@@ -214,9 +214,9 @@ public class TT : MonoBehaviour
     void InDuongDi(int Dinh)
     {
         // Only the first call builds and logs the hint. Later calls only log countTT.
-        if(!isInFist)
+        if(!isInFirst)
         {
-            isInFist = true;
+            isInFirst = true;
             Dem++;
             // The loop starts at 1 because L[0] is D, which is already in hint. For n = 3 and L =
             // {0, 2, 1}, hint becomes "0-2-1-".

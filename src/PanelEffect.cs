@@ -8,7 +8,7 @@ public class PanelEffect : MonoBehaviour
     public int indexDir;
 
     /// <summary>
-    /// The positive values 2 to 7 each call a different method. Only 2, -2, -3 and -4 reach
+    /// The positive values 1 to 7 each call a different method. Only 2, -2, -3 and -4 reach
     /// MenuPackControl, passing the value through unchanged. Any other value, including 0, does
     /// nothing.
     /// </summary>

@@ -1044,7 +1044,7 @@ public class Manager : MonoBehaviour
         hint = string.Empty;
         for (int i = 0; i < BtnGrid.Count; i++)
         {
-            hint += BtnGrid[i].transform.parent.transform.GetSiblingIndex() + "-";
+            hint += BtnGrid[i].transform.parent.GetSiblingIndex() + "-";
         }
 
         Debug.Log(hint);

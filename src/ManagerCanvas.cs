@@ -433,9 +433,6 @@ public class ManagerCanvas : MonoBehaviour
                 PlayerPrefs.SetInt("LevelN1", indexLevel);
                 PlayerPrefs.Save();
             }
-            else
-            {
-            }
         }
         else if (indexLevel <= 120)
         {
@@ -443,9 +440,6 @@ public class ManagerCanvas : MonoBehaviour
             {
                 PlayerPrefs.SetInt("LevelN2", indexLevel - 60);
                 PlayerPrefs.Save();
-            }
-            else
-            {
             }
         }
         else if (indexLevel <= 180)
@@ -455,9 +449,6 @@ public class ManagerCanvas : MonoBehaviour
                 PlayerPrefs.SetInt("LevelN3", indexLevel - 120);
                 PlayerPrefs.Save();
             }
-            else
-            {
-            }
         }
         else if (indexLevel <= 240)
         {
@@ -465,9 +456,6 @@ public class ManagerCanvas : MonoBehaviour
             {
                 PlayerPrefs.SetInt("LevelN4", indexLevel - 180);
                 PlayerPrefs.Save();
-            }
-            else
-            {
             }
         }
 

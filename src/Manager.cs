@@ -897,9 +897,9 @@ public class Manager : MonoBehaviour
     }
 
     /// <summary>
-    /// Where obj1 lies as seen from obj2 in grid indices, using the same codes as
-    /// CheckElement4Beside. A column difference overrides a row difference because it is tested
-    /// last; -1 means both objects map to the same cell.
+    /// Where obj1 lies seen from obj2 in grid indices, using the same codes as CheckElement4Beside. A
+    /// column difference overrides a row difference because it is tested last; -1 means both
+    /// objects map to the same cell.
     /// </summary>
     int CheckElement4BesideBack(GameObject obj1, GameObject obj2)
     {
